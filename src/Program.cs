@@ -1,6 +1,5 @@
 using FilterAPI;
 using FilterAPI.CustomCurrency;
-using FilterAPI.ItemExchange;
 using FilterAPI.Networking;
 using FilterCentral.LocalHandlers;
 using FilterCentral.LocalNetworking;
