@@ -5,8 +5,10 @@ using FilterCentral.LocalHandlers;
 using FilterCentral.LocalNetworking;
 using FilterCentral.Properties;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 namespace FilterCentral
 {
     internal class Program
@@ -15,7 +17,7 @@ namespace FilterCentral
 
         public static Database SQL;
 
-        public static Dictionary<string, LocalClient> ZoneClients = new Dictionary<string, LocalClient>();
+        public static ConcurrentDictionary<string, LocalClient> ZoneClients = new ConcurrentDictionary<string, LocalClient>();
 
         public static LocalHandlerLoader LocalHandlers;
 
@@ -147,37 +149,41 @@ namespace FilterCentral
                     }
                 }
             }
-            LocalListener Listen = new LocalListener();
             LocalHandlers = new LocalHandlerLoader();
+            LocalListener Listen = new LocalListener();
             ReadCommand();
         }
 
         private static void ReadCommand()
         {
-            string CommandText = Console.ReadLine();
-            string[] CommandArgs = CommandText.Split(new char[]
+            string CommandText;
+            while ((CommandText = Console.ReadLine()) != null)
             {
-                ' '
-            });
-            string Command;
-            if ((Command = CommandArgs[0].ToLower()) != null)
-            {
-                if (Command == "reload")
+                string[] CommandArgs = CommandText.Split(new char[]
                 {
-                    using (Packet Packet = new Packet(2, 4))
+                    ' '
+                });
+                string Command;
+                if ((Command = CommandArgs[0].ToLower()) != null)
+                {
+                    if (Command == "reload")
                     {
-                        foreach (LocalClient Client in ZoneClients.Values)
+                        using (Packet Packet = new Packet(2, 4))
                         {
-                            Client.SendPacket(Packet);
+                            foreach (LocalClient Client in ZoneClients.Values)
+                            {
+                                Client.SendPacket(Packet);
+                            }
                         }
+                        WriteLine(ConsoleColor.Green, "Reload has been sent to the manager and {0} zones.", new object[]
+                        {
+                            ZoneClients.Values.Count<LocalClient>()
+                        });
                     }
-                    WriteLine(ConsoleColor.Green, "Reload has been sent to the manager and {0} zones.", new object[]
-                    {
-                        ZoneClients.Values.Count<LocalClient>()
-                    });
                 }
             }
-            ReadCommand();
+            // the console has closed: the hub goes on serving its connections
+            Thread.Sleep(Timeout.Infinite);
         }
 
         public static void WriteLine(ConsoleColor Color, string Text, params object[] Args)

@@ -78,7 +78,7 @@ namespace FilterCentral.Tests
             Assert.Contains(Expected, Text);
         }
 
-        // Names a new connection, retrying while the program is not yet listening or has not yet loaded its handlers.
+        // Names a new connection, retrying while the program is not yet listening.
         public Peer Connect(string Name)
         {
             for (int Tries = 0; ; Tries++)

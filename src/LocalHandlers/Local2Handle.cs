@@ -27,9 +27,9 @@ namespace FilterCentral.LocalHandlers
                 if (Program.ZoneClients.ContainsKey(ZoneID))
                 {
                     Program.ZoneClients[ZoneID].Dispose();
-                    Program.ZoneClients.Remove(ZoneID);
+                    Program.ZoneClients.TryRemove(ZoneID, out _);
                 }
-                Program.ZoneClients.Add(ZoneID, ClientSocket);
+                Program.ZoneClients.TryAdd(ZoneID, ClientSocket);
                 Program.WriteLine(ConsoleColor.Magenta, "[Central]: Assigned zone ({0}) connection.", new object[]
                 {
                     ZoneID

@@ -42,8 +42,14 @@ namespace FilterCentral.LocalNetworking
                         });
                         A();
                     }
-                    catch
+                    catch (Exception Ex)
                     {
+                        Program.WriteLine(ConsoleColor.Red, "[Central]: Packet {0}/{1} could not be handled: {2}", new object[]
+                        {
+                            Packet.Header,
+                            Packet.Type,
+                            Ex.GetBaseException().Message
+                        });
                     }
                 }
             }
