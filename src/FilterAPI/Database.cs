@@ -65,9 +65,9 @@ namespace FilterAPI
             using (MySqlConnection Connection = new MySqlConnection(ConnectionString))
             using (MySqlCommand Command = new MySqlCommand(Query, Connection))
             {
-                for (int i = 0; i < Values.Length; i++)
+                for (int Index = 0; Index < Values.Length; Index++)
                 {
-                    Command.Parameters.AddWithValue("@" + i, Values[i]);
+                    Command.Parameters.AddWithValue("@" + Index, Values[Index]);
                 }
                 Connection.Open();
                 return Command.ExecuteScalar();
