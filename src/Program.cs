@@ -6,7 +6,6 @@ using FilterCentral.LocalNetworking;
 using FilterCentral.Properties;
 using System;
 using System.Collections.Concurrent;
-using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 namespace FilterCentral
@@ -46,107 +45,99 @@ namespace FilterCentral
                 Console.ReadLine();
                 Environment.Exit(0);
             }
-            using (List<Currency>.Enumerator enumerator = Loader.Currencies.GetEnumerator())
+            foreach (Currency Currency in Loader.Currencies)
             {
-                while (enumerator.MoveNext())
+                WriteLine(ConsoleColor.Magenta, "[Central]: Checking if table exists in {0}: {1}.", new object[]
                 {
-                    Currency Currency = enumerator.Current;
-                    WriteLine(ConsoleColor.Magenta, "[Central]: Checking if table exists in {0}: {1}.", new object[]
+                    Auth.ConfigValues["CustomCurrencyDB"],
+                    Currency.TableName
+                });
+                if (SQL.TableExists(Auth.ConfigValues["CustomCurrencyDB"], Currency.TableName))
+                {
+                    WriteLine(ConsoleColor.Green, "[Central]: Table found!", new object[0]);
+                }
+                else
+                {
+                    WriteLine(ConsoleColor.Red, "[Central]: Could not find table. Creating...", new object[0]);
+                    if (!Currency.IsCharacter)
+                    {
+                        SQL.CreateCCTable(Currency.TableName, "nUserNo");
+                    }
+                    else
+                    {
+                        SQL.CreateCCTable(Currency.TableName, "nCharNo");
+                    }
+                    WriteLine(ConsoleColor.Green, "[Central]: Created table for {0}.", new object[]
+                    {
+                        Currency.CurrencyName
+                    });
+                }
+                if (Currency.HasMaximum)
+                {
+                    WriteLine(ConsoleColor.Magenta, "[Central]: Checking if obtained column exists in {0}: {1}.", new object[]
                     {
                         Auth.ConfigValues["CustomCurrencyDB"],
                         Currency.TableName
                     });
-                    if (SQL.TableExists(Auth.ConfigValues["CustomCurrencyDB"], Currency.TableName))
+                    if (SQL.TableHasColumn(Auth.ConfigValues["CustomCurrencyDB"], Currency.TableName, "Obtained"))
                     {
-                        WriteLine(ConsoleColor.Green, "[Central]: Table found!", new object[0]);
+                        WriteLine(ConsoleColor.Green, "[Central]: Column found!", new object[0]);
                     }
                     else
                     {
-                        WriteLine(ConsoleColor.Red, "[Central]: Could not find table. Creating...", new object[0]);
-                        if (!Currency.IsCharacter)
-                        {
-                            SQL.CreateCCTable(Currency.TableName, "nUserNo");
-                        }
-                        else
-                        {
-                            SQL.CreateCCTable(Currency.TableName, "nCharNo");
-                        }
-                        WriteLine(ConsoleColor.Green, "[Central]: Created table for {0}.", new object[]
+                        WriteLine(ConsoleColor.Red, "[Central]: Could not find column. Adding...", new object[0]);
+                        SQL.AddObtainedToTable(Currency.TableName);
+                        WriteLine(ConsoleColor.Green, "[Central]: Added obtained column for {0}.", new object[]
                         {
                             Currency.CurrencyName
                         });
-                    }
-                    if (Currency.HasMaximum)
-                    {
-                        WriteLine(ConsoleColor.Magenta, "[Central]: Checking if obtained column exists in {0}: {1}.", new object[]
-                        {
-                            Auth.ConfigValues["CustomCurrencyDB"],
-                            Currency.TableName
-                        });
-                        if (SQL.TableHasColumn(Auth.ConfigValues["CustomCurrencyDB"], Currency.TableName, "Obtained"))
-                        {
-                            WriteLine(ConsoleColor.Green, "[Central]: Column found!", new object[0]);
-                        }
-                        else
-                        {
-                            WriteLine(ConsoleColor.Red, "[Central]: Could not find column. Adding...", new object[0]);
-                            SQL.AddObtainedToTable(Currency.TableName);
-                            WriteLine(ConsoleColor.Green, "[Central]: Added obtained column for {0}.", new object[]
-                            {
-                                Currency.CurrencyName
-                            });
-                        }
-                    }
-                    if (Loader.CurrencyItemIDs.Where(CurrencyID => CurrencyID.CurrencyID == Currency.CurrencyID).FirstOrDefault() == null)
-                    {
-                        WriteLine(ConsoleColor.Red, "[Central]: No items could be found for currency: {0}. Please fix this before starting the filter.", new object[]
-                        {
-                            Currency.CurrencyName
-                        });
-                        Console.ReadLine();
-                        Environment.Exit(0);
                     }
                 }
-            }
-            using (List<Token>.Enumerator enumerator = TokenLoader.TokenInfo.GetEnumerator())
-            {
-                while (enumerator.MoveNext())
+                if (Loader.CurrencyItemIDs.Where(CurrencyID => CurrencyID.CurrencyID == Currency.CurrencyID).FirstOrDefault() == null)
                 {
-                    Token Token = enumerator.Current;
-                    WriteLine(ConsoleColor.Magenta, "[Central]: Checking if table exists in {0}: {1}.", new object[]
+                    WriteLine(ConsoleColor.Red, "[Central]: No items could be found for currency: {0}. Please fix this before starting the filter.", new object[]
                     {
-                        Auth.ConfigValues["CustomCurrencyDB"],
-                        Token.TableName
+                        Currency.CurrencyName
                     });
-                    if (SQL.TableExists(Auth.ConfigValues["CustomCurrencyDB"], Token.TableName))
+                    Console.ReadLine();
+                    Environment.Exit(0);
+                }
+            }
+            foreach (Token Token in TokenLoader.TokenInfo)
+            {
+                WriteLine(ConsoleColor.Magenta, "[Central]: Checking if table exists in {0}: {1}.", new object[]
+                {
+                    Auth.ConfigValues["CustomCurrencyDB"],
+                    Token.TableName
+                });
+                if (SQL.TableExists(Auth.ConfigValues["CustomCurrencyDB"], Token.TableName))
+                {
+                    WriteLine(ConsoleColor.Green, "[Central]: Table found!", new object[0]);
+                }
+                else
+                {
+                    WriteLine(ConsoleColor.Red, "[Central]: Could not find table. Creating...", new object[0]);
+                    if (!Token.IsCharacter)
                     {
-                        WriteLine(ConsoleColor.Green, "[Central]: Table found!", new object[0]);
+                        SQL.CreateCCTable(Token.TableName, "nUserNo");
                     }
                     else
                     {
-                        WriteLine(ConsoleColor.Red, "[Central]: Could not find table. Creating...", new object[0]);
-                        if (!Token.IsCharacter)
-                        {
-                            SQL.CreateCCTable(Token.TableName, "nUserNo");
-                        }
-                        else
-                        {
-                            SQL.CreateCCTable(Token.TableName, "nCharNo");
-                        }
-                        WriteLine(ConsoleColor.Green, "[Central]: Created table for {0}.", new object[]
-                        {
-                            Token.TableName
-                        });
+                        SQL.CreateCCTable(Token.TableName, "nCharNo");
                     }
-                    if (TokenLoader.TokenItemIDs.Where(TokenID => TokenID.TokenID == Token.TokenID).FirstOrDefault() == null)
+                    WriteLine(ConsoleColor.Green, "[Central]: Created table for {0}.", new object[]
                     {
-                        WriteLine(ConsoleColor.Red, "[Central]: No items could be found for currency: {0}. Please fix this before starting the filter.", new object[]
-                        {
-                            Token.TokenName
-                        });
-                        Console.ReadLine();
-                        Environment.Exit(0);
-                    }
+                        Token.TableName
+                    });
+                }
+                if (TokenLoader.TokenItemIDs.Where(TokenID => TokenID.TokenID == Token.TokenID).FirstOrDefault() == null)
+                {
+                    WriteLine(ConsoleColor.Red, "[Central]: No items could be found for currency: {0}. Please fix this before starting the filter.", new object[]
+                    {
+                        Token.TokenName
+                    });
+                    Console.ReadLine();
+                    Environment.Exit(0);
                 }
             }
             LocalHandlers = new LocalHandlerLoader();
