@@ -141,7 +141,7 @@ namespace FilterCentral
                 }
             }
             LocalHandlers = new LocalHandlerLoader();
-            LocalListener Listen = new LocalListener();
+            new LocalListener();
             ReadCommand();
         }
 

@@ -14,7 +14,7 @@ namespace FilterCentral.LocalNetworking
 
         public override void NewSocket(Socket AcceptedSocket, IPEndPoint AcceptedEndPoint)
         {
-            LocalClient Client = new LocalClient(AcceptedSocket, AcceptedEndPoint);
+            new LocalClient(AcceptedSocket, AcceptedEndPoint);
         }
     }
 }
