@@ -154,23 +154,20 @@ namespace FilterCentral
                 {
                     ' '
                 });
-                string Command;
-                if ((Command = CommandArgs[0].ToLower()) != null)
+                string Command = CommandArgs[0].ToLower();
+                if (Command == "reload")
                 {
-                    if (Command == "reload")
+                    using (Packet Packet = new Packet(2, 4))
                     {
-                        using (Packet Packet = new Packet(2, 4))
+                        foreach (LocalClient Client in ZoneClients.Values)
                         {
-                            foreach (LocalClient Client in ZoneClients.Values)
-                            {
-                                Client.SendPacket(Packet);
-                            }
+                            Client.SendPacket(Packet);
                         }
-                        WriteLine(ConsoleColor.Green, "Reload has been sent to the manager and {0} zones.", new object[]
-                        {
-                            ZoneClients.Values.Count<LocalClient>()
-                        });
                     }
+                    WriteLine(ConsoleColor.Green, "Reload has been sent to the manager and {0} zones.", new object[]
+                    {
+                        ZoneClients.Count
+                    });
                 }
             }
             // the console has closed: the hub goes on serving its connections
