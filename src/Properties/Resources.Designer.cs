@@ -20,11 +20,9 @@ namespace FilterCentral.Properties
         {
             get
             {
-                bool flag = Resources.resourceMan == null;
-                if (flag)
+                if (Resources.resourceMan == null)
                 {
-                    ResourceManager temp = new ResourceManager("FilterCentral.Properties.Resources", typeof(Resources).Assembly);
-                    Resources.resourceMan = temp;
+                    Resources.resourceMan = new ResourceManager("FilterCentral.Properties.Resources", typeof(Resources).Assembly);
                 }
                 return Resources.resourceMan;
             }
