@@ -19,8 +19,8 @@ namespace FilterCentral.Tests
             int Port = Peer.FreePort();
             Program.Auth = new Authentication();
             Program.Auth.ConfigValues["CentralBindPort"] = Port.ToString();
-            new LocalListener();
             Program.LocalHandlers = new LocalHandlerLoader();
+            new LocalListener();
             return Port;
         }
 
