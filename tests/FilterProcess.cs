@@ -85,9 +85,7 @@ namespace FilterCentral.Tests
             {
                 try
                 {
-                    Peer Client = new Peer(Port);
-                    Assert.Equal(Peer.Frame(2, 2), Client.Ask(Peer.Frame(2, 1, Name)));
-                    return Client;
+                    return Peer.Named(Port, Name);
                 }
                 catch (Exception) when (Tries < 100)
                 {

@@ -24,13 +24,6 @@ namespace FilterCentral.Tests
             return Port;
         }
 
-        private static Peer Named(string Name)
-        {
-            Peer Client = new Peer(Port);
-            Assert.Equal(Peer.Frame(2, 2), Client.Ask(Peer.Frame(2, 1, Name)));
-            return Client;
-        }
-
         [Fact]
         public void PingIsAnsweredWhetherPacketsComeSplitOrJoined()
         {
@@ -51,9 +44,9 @@ namespace FilterCentral.Tests
         public void NamesAreAssignedAndAZoneRegisteringAgainReplacesItsOldConnection()
         {
             Program.LoginClient = null;
-            using (Peer Login = Named("FilterLogin"))
-            using (Peer OldZone = Named("FilterZone7"))
-            using (Peer NewZone = Named("FilterZone7"))
+            using (Peer Login = Peer.Named(Port, "FilterLogin"))
+            using (Peer OldZone = Peer.Named(Port, "FilterZone7"))
+            using (Peer NewZone = Peer.Named(Port, "FilterZone7"))
             {
                 Assert.NotNull(Program.LoginClient);
                 Assert.True(OldZone.IsClosed());
@@ -86,7 +79,7 @@ namespace FilterCentral.Tests
         [Fact]
         public void ManagerCommandsAreForwardedUnchanged()
         {
-            using (Peer Manager = Named("FilterManager"))
+            using (Peer Manager = Peer.Named(Port, "FilterManager"))
             using (Peer Sender = new Peer(Port))
             {
                 foreach (byte[] Command in new byte[][] { Peer.Frame(3, 3, "key"), Peer.Frame(4, 6), Peer.Frame(4, 7, "Player"), Peer.Frame(4, 8, "Hello"), Peer.Frame(4, 9, "Player", "Hello") })
@@ -100,9 +93,9 @@ namespace FilterCentral.Tests
         [Fact]
         public void ZoneCommandsReachEveryZonePastADeadOne()
         {
-            Named("FilterZone20").Dispose();
-            using (Peer ZoneA = Named("FilterZone21"))
-            using (Peer ZoneB = Named("FilterZone22"))
+            Peer.Named(Port, "FilterZone20").Dispose();
+            using (Peer ZoneA = Peer.Named(Port, "FilterZone21"))
+            using (Peer ZoneB = Peer.Named(Port, "FilterZone22"))
             using (Peer Sender = new Peer(Port))
             {
                 for (byte Type = 3; Type <= 17; Type++)

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using Xunit;
 
 namespace FilterCentral.Tests
 {
@@ -18,6 +19,14 @@ namespace FilterCentral.Tests
             Tcp = new TcpClient("127.0.0.1", Port);
             Stream = Tcp.GetStream();
             Stream.ReadTimeout = 10000;
+        }
+
+        // Connects and names the connection as the program of that name does, checking the hub's answer.
+        public static Peer Named(int Port, string Name)
+        {
+            Peer Client = new Peer(Port);
+            Assert.Equal(Frame(2, 2), Client.Ask(Frame(2, 1, Name)));
+            return Client;
         }
 
         public static int FreePort()
